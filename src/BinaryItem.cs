@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows;
@@ -134,10 +135,10 @@ namespace Jalvador.PlugIns.BinaryFileSupport
         public override void CloseOpenedContentEditors(UserCancelEventArgs args)
         {
             // ToList snapshots the open documents because closing one changes the collection.
-            // Every binary editor is closed, not only this item's.
+            // Only the editors of this item are closed.
             foreach (var w in MPSingletons.MainWindow.OpenDocuments.ToList())
             {
-                if(w.Content is BinaryItemEditor)
+                if(w.Content is BinaryItemEditor e && e.Item == this)
                 {
                     w.Close();
                 }
@@ -190,22 +191,23 @@ namespace Jalvador.PlugIns.BinaryFileSupport
         public override void RenameContent(string newName)
         {
             // Copy, then rename, then delete: the old file is removed only after the base rename
-            // succeeds, and on failure the copy is removed, so one file always remains.
+            // succeeds, and when the rename fails the copy this call made is removed, so one file
+            // always remains.
             var oldFile = FileNameAndPath;
             var newFile = Path.Combine(Path.GetDirectoryName(oldFile), Descriptor.GetFileName(newName));
 
             string toDelete = string.Empty;
             try
             {
-                // File.Copy throws if the new name already exists, which routes to the failure
-                // branch.
+                // File.Copy throws if the new name already exists; then nothing was copied and
+                // nothing is deleted.
                 File.Copy(oldFile, newFile);
+                toDelete = newFile;
                 base.RenameContent(newName);
                 toDelete = oldFile;
             }
             catch (Exception e)
             {
-                toDelete = newFile;
                 Logger.LogMessage(LogMessageType.Error, e.Message, e);
             }
             finally

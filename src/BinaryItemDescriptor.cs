@@ -4,6 +4,7 @@ using System.IO;
 using System.Xml;
 using Jalvador.CommunicationsLibrary;
 using Jalvador.PlugIns.BinaryFileSupport.Properties;
+using Jalvador.PlugIns.BinaryFileSupport.Themes;
 using Jalvador.SharedLibrary;
 using Jalvador.SharedLibrary.Themes;
 
@@ -27,6 +28,7 @@ namespace Jalvador.PlugIns.BinaryFileSupport
                 ProgramType_t.TYPE_BINARY, 
                 ProgramStorage_t.STORAGE_CSEG,
                 ProjectItemTypeCapabilities.Rename
+                 | ProjectItemTypeCapabilities.Removable
                  | ProjectItemTypeCapabilities.Suffix
                  | ProjectItemTypeCapabilities.CompareToDevice
                  | ProjectItemTypeCapabilities.GetFromDevice

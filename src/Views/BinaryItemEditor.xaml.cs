@@ -309,7 +309,7 @@ namespace Jalvador.PlugIns.BinaryFileSupport.Views
                 else
                 {
                     // The editor is disabled when the item cannot be renamed.
-                    if (ret is BinaryItemEditor me && !bi.Descriptor.IsCapabilityEnabled(ProjectItemTypeCapabilities.Renameable))
+                    if (ret is BinaryItemEditor me && !bi.Descriptor.IsCapabilityEnabled(ProjectItemTypeCapabilities.Rename))
                     {
                         me.IsEnabled = false;
                     }
