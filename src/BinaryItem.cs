@@ -241,10 +241,10 @@ namespace Jalvador.PlugIns.BinaryFileSupport
         {          
             string name = DisplayName;
             var storage = RemoteState?.Storage;
-            var g = new SelectItemGroupInfo(false, Group);
+            var groupInfo = new SelectItemGroupInfo(false, Group);
             // Name and storage are passed by reference and updated by the dialog; false means the
             // user cancelled.
-            if (!RemoteState.Controller.MainWindow.SelectItemNameUI(sender, Localizable.TitleRenameBinaryFile, ref name, new List<IItemDescriptorBase>() { Descriptor }, ref storage, false, g))
+            if (!RemoteState.Controller.MainWindow.SelectItemNameUI(sender, Localizable.TitleRenameBinaryFile, ref name, new List<IItemDescriptorBase>() { Descriptor }, ref storage, false, groupInfo))
             {
                 return;
             }

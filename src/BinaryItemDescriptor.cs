@@ -49,7 +49,7 @@ namespace Jalvador.PlugIns.BinaryFileSupport
 
         public override string GetDisplayName(string name)
         {
-            string siteName = name;
+            string displayName = name;
 
             // Only a ".bin" extension, in any case, is stripped; "a.txt" displays as "a.txt".
             string extension = Path.GetExtension(name);
@@ -57,11 +57,11 @@ namespace Jalvador.PlugIns.BinaryFileSupport
             {
                 if(string.Equals(extension, ".bin", StringComparison.OrdinalIgnoreCase))
                 {
-                    siteName = Path.GetFileNameWithoutExtension(name);
+                    displayName = Path.GetFileNameWithoutExtension(name);
                 }
             }
             
-            return siteName;
+            return displayName;
         }
 
         /// <summary>
@@ -71,27 +71,27 @@ namespace Jalvador.PlugIns.BinaryFileSupport
         public override string GetFileName(string name)
         {
             // Ensure filename end with .BIN or .bin
-            string itemName = name;
+            string fileName = name;
 
             // Null or whitespace names are returned unchanged.
             if (!string.IsNullOrWhiteSpace(name))
             {
-                if (Path.HasExtension(itemName))
+                if (Path.HasExtension(fileName))
                 {
-                    if (!string.Equals(Path.GetExtension(itemName), ".bin", StringComparison.OrdinalIgnoreCase))
+                    if (!string.Equals(Path.GetExtension(fileName), ".bin", StringComparison.OrdinalIgnoreCase))
                     {
-                        itemName = itemName + ".BIN";
+                        fileName = fileName + ".BIN";
                     }
                 }
                 else
                 {
-                    if (!itemName.EndsWith("."))
-                        itemName += ".";
-                    itemName += "BIN";
+                    if (!fileName.EndsWith("."))
+                        fileName += ".";
+                    fileName += "BIN";
                 }
             }
 
-            return itemName;
+            return fileName;
         }
         
         public override byte[] GetSerializedItemCRC(string itemName, XmlElement serializedItem, string projectFolder)

@@ -46,9 +46,9 @@ namespace Jalvador.PlugIns.BinaryFileSupport.Views
             InitializeComponent();
         }
 
-        internal static void RequestOpenEditor(IMainWindow mw, BinaryItem si)
+        internal static void RequestOpenEditor(IMainWindow mw, BinaryItem item)
         {
-            var h = new Hibernated(si);
+            var h = new Hibernated(item);
             mw.OpenDocumentContent(h, true);
         }
 
