@@ -43,8 +43,7 @@ namespace Jalvador.PlugIns.BinaryFileSupport
         
         public override IProjectItem CreateProjectItem(IProject project, string name, ProgramStorage_t? storage)
         {
-            BinaryItem item = new BinaryItem(project, name, storage, this);
-            return item;
+            return new BinaryItem(project, name, storage, this);
         }
 
         public override string GetDisplayName(string name)

@@ -48,8 +48,7 @@ namespace Jalvador.PlugIns.BinaryFileSupport.Views
 
         internal static void RequestOpenEditor(IMainWindow mw, BinaryItem item)
         {
-            var h = new Hibernated(item);
-            mw.OpenDocumentContent(h, true);
+            mw.OpenDocumentContent(new Hibernated(item), true);
         }
 
         internal static BinaryItemEditor CreateFromHibernation(Hibernated h)
@@ -61,9 +60,9 @@ namespace Jalvador.PlugIns.BinaryFileSupport.Views
                 // See if we are already open
                 foreach (var de in mw.OpenDocuments)
                 {
-                    if (de.Content is BinaryItemEditor)
+                    if (de.Content is BinaryItemEditor editor)
                     {
-                        var hh = new Hibernated((BinaryItemEditor)de.Content);
+                        var hh = new Hibernated(editor);
                         bool complete;
                         // Match compares only item names, so an open editor for an item with the
                         // same name counts as a duplicate. Returning null here makes
@@ -280,8 +279,7 @@ namespace Jalvador.PlugIns.BinaryFileSupport.Views
             {
                 // The element name must stay equal to s_keyObj, because MatchKey routes saved
                 // state back to this class by that name.
-                var el = new XElement(s_keyObj, new XAttribute(s_keyName, _Name));
-                return el;
+                return new XElement(s_keyObj, new XAttribute(s_keyName, _Name));
             }
 
             public IDocumentControl AwakeIn(IDocumentContainer container, bool activate)
@@ -325,9 +323,7 @@ namespace Jalvador.PlugIns.BinaryFileSupport.Views
                 completeMatch = false;
                 if (obj == null) return false;
 
-                if ((obj is Hibernated == false)) return false;
-
-                var o = (Hibernated)obj;
+                if (!(obj is Hibernated o)) return false;
 
                 if (o._Name != _Name) return false;
 
