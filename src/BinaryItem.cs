@@ -9,7 +9,6 @@ using Jalvador.CommunicationsLibrary;
 using Jalvador.PlugIns.BinaryFileSupport.Properties;
 using Jalvador.SharedLibrary;
 using Jalvador.PlugIns.BinaryFileSupport.Views;
-using BinaryItemEditor = Jalvador.PlugIns.BinaryFileSupport.Views.BinaryItemEditor;
 
 namespace Jalvador.PlugIns.BinaryFileSupport
 {

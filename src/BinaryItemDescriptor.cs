@@ -6,7 +6,6 @@ using Jalvador.CommunicationsLibrary;
 using Jalvador.PlugIns.BinaryFileSupport.Properties;
 using Jalvador.PlugIns.BinaryFileSupport.Themes;
 using Jalvador.SharedLibrary;
-using Jalvador.SharedLibrary.Themes;
 
 namespace Jalvador.PlugIns.BinaryFileSupport
 {
